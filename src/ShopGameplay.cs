@@ -128,9 +128,9 @@ public class ShopGameplay : MonoBehaviour {
 		// HUD paths expect.
 		while(indexList.Count < 5)
 		{
-			// Range with ints excludes the upper bound, so this yields 0 to 6; the loop ends once
-			// five distinct categories have been picked, leaving two of the seven out.
-			int range = UnityEngine.Random.Range (0, 7);
+			// Range with ints excludes the upper bound, so this yields 0 to 7; the loop ends once
+			// five distinct categories have been picked, leaving three of the eight out.
+			int range = UnityEngine.Random.Range (0, 8);
 
 			if (!indexList.Contains (range)) {
 
@@ -367,6 +367,7 @@ public class ShopGameplay : MonoBehaviour {
 					cartPopupItemObject.GetComponent<RectTransform> ().localScale = Vector3.one;
 
 					//Add event for cart popup item
+					cartPopupItemObject.GetComponent<Button>().onClick.RemoveAllListeners();
 					cartPopupItemObject.GetComponent<Button>().onClick.AddListener (delegate { RemoveItemFromCart(cartItemObject, cartPopupItemObject.GetComponent<RectTransform>()); });
 
 				} 
