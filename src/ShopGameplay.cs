@@ -89,7 +89,7 @@ public class ShopGameplay : MonoBehaviour {
 		{
 			pauseButton.interactable = false;
 			checklistMenu.SetActive (true);
-			ShowCashCouter ();
+			ShowCashCounter ();
 		}
 	}
 
@@ -109,7 +109,7 @@ public class ShopGameplay : MonoBehaviour {
 
 	public void GenerateChecklist()
 	{
-		SetRandomCheclistData ();
+		SetRandomChecklistData ();
 
 		Hashtable hashtable1 = new Hashtable();
 		hashtable1.Add("y", checklistCanvasInPointRect.position.y);
@@ -121,7 +121,7 @@ public class ShopGameplay : MonoBehaviour {
 		iTween.MoveTo(checklistCanvasBackground, hashtable1);
 	}
 
-	private void SetRandomCheclistData()
+	private void SetRandomChecklistData()
 	{
 		ArrayList indexList = new ArrayList ();
 		// Five entries here must match the five Item1..Item5 slots that the checklist board and
@@ -137,42 +137,42 @@ public class ShopGameplay : MonoBehaviour {
 				switch (range) {
 				case 0:
 					indexList.Add (0);
-					checklistItems.Add (GetRandomShelveItem (GameManager.instance.vegetablesDataList));
+					checklistItems.Add (GetRandomShelfItem (GameManager.instance.vegetablesDataList));
 					GameManager.instance.LogDebug ("Include Vegitable");
 					break;
 				case 1:
 					indexList.Add (1);
-					checklistItems.Add (GetRandomShelveItem (GameManager.instance.fruitsDataList));
+					checklistItems.Add (GetRandomShelfItem (GameManager.instance.fruitsDataList));
 					GameManager.instance.LogDebug ("Include Fruit");
 					break;
 				case 2:
 					indexList.Add (2);
-					checklistItems.Add (GetRandomShelveItem (GameManager.instance.foodDataList));
+					checklistItems.Add (GetRandomShelfItem (GameManager.instance.foodDataList));
 					GameManager.instance.LogDebug ("Include Food");
 					break;
 				case 3:
 					indexList.Add (3);
-					checklistItems.Add (GetRandomShelveItem (GameManager.instance.clothingsDataList));
+					checklistItems.Add (GetRandomShelfItem (GameManager.instance.clothingsDataList));
 					GameManager.instance.LogDebug ("Include Clothing");
 					break;
 				case 4:
 					indexList.Add (4);
-					checklistItems.Add (GetRandomShelveItem (GameManager.instance.snacksDataList));
+					checklistItems.Add (GetRandomShelfItem (GameManager.instance.snacksDataList));
 					GameManager.instance.LogDebug ("Include Snack");
 					break;
 				case 5:
 					indexList.Add (5);
-					checklistItems.Add (GetRandomShelveItem (GameManager.instance.toysDataList));
+					checklistItems.Add (GetRandomShelfItem (GameManager.instance.toysDataList));
 					GameManager.instance.LogDebug ("Include Toy");
 					break;
 					case 7:
 					indexList.Add (7);
-					checklistItems.Add (GetRandomShelveItem (GameManager.instance.sweetsDataList));
+					checklistItems.Add (GetRandomShelfItem (GameManager.instance.sweetsDataList));
 					GameManager.instance.LogDebug ("Include Sweet");
 					break;
 					case 6:
 					indexList.Add (6);
-					checklistItems.Add (GetRandomShelveItem (GameManager.instance.toiletriesDataList));
+					checklistItems.Add (GetRandomShelfItem (GameManager.instance.toiletriesDataList));
 					GameManager.instance.LogDebug ("Include Toiletry");
 					break;
 				}
@@ -187,7 +187,7 @@ public class ShopGameplay : MonoBehaviour {
 	}
 
 
-	public BaseItem GetRandomShelveItem(ArrayList list)
+	public BaseItem GetRandomShelfItem(ArrayList list)
 	{
 		BaseItem tempItem = list [UnityEngine.Random.Range (0, list.Count)] as BaseItem;
 
@@ -503,7 +503,7 @@ public class ShopGameplay : MonoBehaviour {
 		}
 	}
 
-	private void ShowCashCouter()
+	private void ShowCashCounter()
 	{
 		if (cashCounter != null) {
 			Hashtable hashtable1 = new Hashtable();
