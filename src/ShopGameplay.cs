@@ -130,11 +130,11 @@ public class ShopGameplay : MonoBehaviour {
 		{
 			// Range with ints excludes the upper bound, so this yields 0 to 7; the loop ends once
 			// five distinct categories have been picked, leaving three of the eight out.
-			int range = UnityEngine.Random.Range (0, 8);
+			int category = UnityEngine.Random.Range (0, 8);
 
-			if (!indexList.Contains (range)) {
+			if (!indexList.Contains (category)) {
 
-				switch (range) {
+				switch (category) {
 				case 0:
 					indexList.Add (0);
 					checklistItems.Add (GetRandomShelfItem (GameManager.instance.vegetablesDataList));
@@ -189,15 +189,15 @@ public class ShopGameplay : MonoBehaviour {
 
 	public BaseItem GetRandomShelfItem(ArrayList list)
 	{
-		BaseItem tempItem = list [UnityEngine.Random.Range (0, list.Count)] as BaseItem;
+		BaseItem shelfItem = list [UnityEngine.Random.Range (0, list.Count)] as BaseItem;
 
 		// A copy keeps the checklist entry separate from the shared data list.
-		BaseItem newItem = new BaseItem (tempItem.id, 
-			                         tempItem.name,
-									 tempItem.imageName,
-			                         tempItem.isLocked,
-			                         tempItem.price,
-									 tempItem.cartItemName
+		BaseItem newItem = new BaseItem (shelfItem.id, 
+			                         shelfItem.name,
+									 shelfItem.imageName,
+			                         shelfItem.isLocked,
+			                         shelfItem.price,
+									 shelfItem.cartItemName
 		                             );
 
 		return newItem;
@@ -432,8 +432,8 @@ public class ShopGameplay : MonoBehaviour {
 			cartItemObject.transform.parent = cartObject.transform;
 
 			//Set Target Position
-			Vector3 currentScreenspaceMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			cartItemObject.transform.position = currentScreenspaceMousePosition;
+			Vector3 mouseWorldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			cartItemObject.transform.position = mouseWorldPosition;
 
 			Hashtable hashtable1 = new Hashtable();
 			// Lands each item at a random x from -0.45 to -0.64 (Range(45, 65) gives 45..64,
@@ -456,18 +456,18 @@ public class ShopGameplay : MonoBehaviour {
 
 	private bool IsItemNotAdded(BaseItem itemObject)
 	{
-		bool flag = true;
+		bool isNotAdded = true;
 
 		foreach (BaseItem item in cartAddedItems) {
 
 			if (item.imageName == itemObject.imageName) {
-				flag = false;
+				isNotAdded = false;
 				Debug.Log (item.name);
 				break;
 			}
 		}
 
-		return flag;
+		return isNotAdded;
 	}
 
 	public void RemoveItemFromCart(BaseItem cartItemObject, RectTransform cartPopupItemObject)
@@ -542,16 +542,16 @@ public class ShopGameplay : MonoBehaviour {
 	{
 		// Expects a path like "Fruit/x_3": the first segment picks the list, the number after the
 		// first underscore is 1-based, so 3 maps to index 2.
-		string[] items = resourcePath.Split ('/');
+		string[] pathParts = resourcePath.Split ('/');
 
-		string[] tempItems = items [1].Split ('_');
+		string[] nameParts = pathParts [1].Split ('_');
 
-		int index = int.Parse (tempItems [1]);
+		int index = int.Parse (nameParts [1]);
 		index--;
 
 		BaseItem returnItem = null;
 
-		switch (items [0]) 
+		switch (pathParts [0]) 
 		{
 		case "Fruit":
 			returnItem = GameManager.instance.fruitsDataList [index] as BaseItem;
@@ -618,17 +618,17 @@ public class ShopGameplay : MonoBehaviour {
 
 	private void UpdateChecklistStatus()
 	{
-		BaseItem tempItem = null;
+		BaseItem checklistItem = null;
 		for (int i = 0; i < checklistItems.Count; i++)
 		{
-			tempItem = checklistItems [i] as BaseItem;
+			checklistItem = checklistItems [i] as BaseItem;
 
 			RectTransform statusRect = null;
 			RectTransform imageRect = GameObject.Find ("/" + gameObject.name + "/" + checklistCanvas.name + "/Background/ChecklistBoard/Item" + (i + 1)  + "/Image").GetComponent<RectTransform>();
 
 			// IsItemNotAdded returning false means a matching item is in the cart, so the row gets
 			// a tick.
-			if (!IsItemNotAdded (tempItem)) 
+			if (!IsItemNotAdded (checklistItem)) 
 			{
 				statusRect = GameObject.Find ("/" + gameObject.name + "/" + checklistCanvas.name + "/Background/ChecklistBoard/Item" + (i + 1)  + "/StatusTick").GetComponent<RectTransform>();
 			} 
@@ -655,17 +655,17 @@ public class ShopGameplay : MonoBehaviour {
 
 	private void UpdateHudStatus()
 	{
-		bool flag = false;
+		bool isItemMissing = false;
 
-		BaseItem tempItem = null;
+		BaseItem checklistItem = null;
 
 		for (int i = 0; i < checklistItems.Count; i++)
 		{
-			tempItem = checklistItems [i] as BaseItem;
+			checklistItem = checklistItems [i] as BaseItem;
 
 			RectTransform statusRect = GameObject.Find ("/" + gameObject.name + "/" + hudCanvas.name + "/Background/ItemsStatusHud/Item" + (i + 1)  + "/Status").GetComponent<RectTransform>();
 
-			if (!IsItemNotAdded (tempItem)) 
+			if (!IsItemNotAdded (checklistItem)) 
 			{
 				Hashtable hashtable1 = new Hashtable();
 				hashtable1.Add("scale", Vector3.one);
@@ -680,12 +680,12 @@ public class ShopGameplay : MonoBehaviour {
 				hashtable1.Add("time", 0.25f);
 				iTween.ScaleTo (statusRect.gameObject, hashtable1);
 
-				flag = true;
+				isItemMissing = true;
 			}
 		}
 
 		// Every list item is in the cart, so the player may end the round early.
-		if (!flag) 
+		if (!isItemMissing) 
 		{
 			skipButton.gameObject.SetActive (true);
 		}
