@@ -192,15 +192,13 @@ public class ShopGameplay : MonoBehaviour {
 		BaseItem shelfItem = list [UnityEngine.Random.Range (0, list.Count)] as BaseItem;
 
 		// A copy keeps the checklist entry separate from the shared data list.
-		BaseItem newItem = new BaseItem (shelfItem.id, 
+		return new BaseItem (shelfItem.id, 
 			                         shelfItem.name,
 									 shelfItem.imageName,
 			                         shelfItem.isLocked,
 			                         shelfItem.price,
 									 shelfItem.cartItemName
 		                             );
-
-		return newItem;
 	}
 
 	public void SetChecklistBoardItemImage(int itemIndex, string resourcePath)
@@ -527,7 +525,7 @@ public class ShopGameplay : MonoBehaviour {
 			hashtable1.Add("oncompletetarget", gameObject);
 			hashtable1.Add("oncomplete", "HideCartFullIndication");
 
-			iTween.ScaleTo (cartFullPopup.gameObject, hashtable1);
+			iTween.ScaleTo (cartFullPopup, hashtable1);
 		}
 	}
 
@@ -582,15 +580,13 @@ public class ShopGameplay : MonoBehaviour {
 
 		// A copy is returned so setting cartItemName on it leaves the shared GameManager list
 		// untouched.
-		BaseItem newItem = new BaseItem (returnItem.id, 
+		return new BaseItem (returnItem.id, 
 			returnItem.name,
 			returnItem.imageName,
 			returnItem.isLocked,
 			returnItem.price,
 			returnItem.cartItemName
 		);
-
-		return newItem;
 	}
 
 	public void OnCartCrossClicked()
