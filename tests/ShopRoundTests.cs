@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Plays shop rounds through the example's scene, a job a test, then the rules the jobs rest on.
+/// Plays shop rounds through the example's scene, then the rules the round rests on.
 /// </summary>
 public class ShopRoundTests {
 
@@ -30,7 +30,7 @@ public class ShopRoundTests {
 		return ShopScene.Cart().Sum(sprite => items.First(item => sprite.EndsWith(":Cart/" + item.imageName)).price);
 	}
 
-	// 1. Start a round
+	// Start a round
 	[Fact]
 	public void RoundStartSetsFiveCategoriesAndPausesToRead()
 	{
@@ -65,7 +65,7 @@ public class ShopRoundTests {
 		Assert.Equal(8, categories.Count);
 	}
 
-	// 2. Dismiss the checklist
+	// Dismiss the checklist
 	[Fact]
 	public void DismissingTheChecklistResumesAndStartsTheTimer()
 	{
@@ -77,7 +77,7 @@ public class ShopRoundTests {
 		Assert.True(Left() < 1);
 	}
 
-	// 3. Drop a shelf item on the cart
+	// Drop a shelf item on the cart
 	[Fact]
 	public void DroppedItemFliesIntoTheCartAndTicksTheHud()
 	{
@@ -120,7 +120,7 @@ public class ShopRoundTests {
 		Assert.Equal(0, Scale("/Shop/HudCanvas/Background/CartFullPopup"));
 	}
 
-	// 4. Cart popup
+	// Cart popup
 	[Fact]
 	public void CartPopupRemovesATappedItem()
 	{
@@ -153,7 +153,7 @@ public class ShopRoundTests {
 		Assert.EndsWith("Cart/" + listed[1], ShopScene.Cart().Single());
 	}
 
-	// 5. Pause and resume
+	// Pause and resume
 	[Fact]
 	public void PauseStopsAndResumesTheRound()
 	{
@@ -177,7 +177,7 @@ public class ShopRoundTests {
 		Assert.Equal(-0.64f, sprite.position.y);
 	}
 
-	// 6. End of the round
+	// End of the round
 	[Fact]
 	public void TimerEndsTheRoundWithTicksCrossesAndPayment()
 	{
@@ -200,7 +200,7 @@ public class ShopRoundTests {
 		Assert.True(GameManager.instance.totalPayment > 0);
 	}
 
-	// 7. Skip
+	// Skip
 	[Fact]
 	public void SkipShowsOnceAllListedAreInAndEndsTheRound()
 	{
@@ -219,7 +219,7 @@ public class ShopRoundTests {
 		Assert.Equal(CartPrices(), GameManager.instance.totalPayment);
 	}
 
-	// 8. Leave the round
+	// Leave the round
 	[Theory]
 	[InlineData("ReplayButton", "SHOP")]
 	[InlineData("HomeButton", "MAINMENU")]
